@@ -109,8 +109,8 @@ public class AIController : MonoBehaviour {
         gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         int randomnick = Random.Range(0, botnames.Length);
         BotNickName.text = "" + botnames[randomnick];
-        SendScore(1);
         botscore = 0;
+        SendScore(1);
         speed = 8f;
         Size = 1f;
     }

@@ -19,7 +19,7 @@ public class DeadPlanetPool : MonoBehaviour {
     private void Start()
     {
         _dpList = new List<GameObject>();
-        for (int i = 1; i < _dpCount; i++)
+        for (int i = 0; i < _dpCount; i++)
         {
             GameObject p = (GameObject)Instantiate(_dpPref[Random.Range(0, _dpPref.Length)], new Vector3(-1000, 0, 0), Quaternion.identity);
             _dpList.Add(p);

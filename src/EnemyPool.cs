@@ -18,7 +18,7 @@ public class EnemyPool : MonoBehaviour
     private void Start ()
     {
         EnemyList = new List<GameObject>();
-        for (int i = 1; i< EnemyCount; i++)
+        for (int i = 0; i< EnemyCount; i++)
         {
             // Each bot is created far off at x -1000 and stays disabled until it is placed.
             GameObject p = (GameObject)Instantiate(EnemyPrefab[Random.Range(0, EnemyPrefab.Length)],new Vector3(-1000,0,0), Quaternion.identity);

@@ -13,8 +13,7 @@ public class PoolingEat : MonoBehaviour {
 
     void Start() {
         EatList = new List<GameObject>();
-        // The loop starts at 1, so EatCount 200 creates 199 food objects.
-        for(int i = 1; i < EatCount; i++) {
+        for(int i = 0; i < EatCount; i++) {
             GameObject go = Instantiate(EatPrefab, new Vector3(-1000,0,0), Quaternion.identity);
             EatList.Add(go);
             go.SetActive(false);

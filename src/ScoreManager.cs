@@ -31,9 +31,6 @@ public class ScoreManager : MonoBehaviour {
     }
 
     public void SaveYourData(string _name, int _score) {
-        // Sorting happens before the update, so the order reflects scores as of the previous save.
-        psList=psList.OrderBy(r => r.Score).ToList();
-
         // Each nickname has one record, and a new score replaces the old one.
         var yourRecord = psList.FirstOrDefault(r => r.NickName == _name);
         if (yourRecord == null) { 
@@ -43,5 +40,6 @@ public class ScoreManager : MonoBehaviour {
                 Score = _score
             });
         } else yourRecord.Score = _score;
+        psList=psList.OrderBy(r => r.Score).ToList();
     }
 }
