@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity engine, not Unity itself: the UI, its events and the event
 // system's pointer messages that the scripts use. Nothing is drawn.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -33,7 +34,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
-        public void Invoke() => listeners.ForEach(call => call());
+        // A listener whose object has been destroyed is skipped, as in Unity.
+        public void Invoke() => listeners.Where(call => !(call.Target is Object owner) || owner).ToList().ForEach(call => call());
     }
 }
 
