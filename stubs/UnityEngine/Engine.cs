@@ -78,7 +78,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live() => objects.Where(found => !found.destroyed && found.activeInHierarchy);
 
-        static List<MonoBehaviour> Behaviours() => Live().SelectMany(found => found.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours() => Components<MonoBehaviour>();
 
         static List<T> Components<T>() => Live().SelectMany(found => found.components.OfType<T>()).ToList();
 
