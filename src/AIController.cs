@@ -84,15 +84,15 @@ public class AIController : MonoBehaviour {
             if (Size < 3f){ 
              AddSize(coll.gameObject.GetComponent<AIController>().Size / 2f + Size);
             }
-            if (Size > 3f && Size < 6f)
+            else if (Size < 6f)
             {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 3f + Size);
             }
-            if (Size > 6f && Size < 9f)
+            else if (Size < 9f)
             {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 4f + Size);
             }
-            if (Size > 9f)
+            else
             {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 5f + Size);
             }
@@ -116,7 +116,7 @@ public class AIController : MonoBehaviour {
     }
     void AddSize(float size) {
         Size = size;
-            transform.localScale += Vector3.Lerp(transform.localScale, new Vector3(Size, Size, Size), 2f);
+            transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(Size, Size, Size), 2f);
         
     }
     void LightOff() {

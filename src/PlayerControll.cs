@@ -222,19 +222,19 @@ public class PlayerControll : MonoBehaviour {
             if(Size < 3) {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size/2 + Size);
             }
-            if (Size > 3 && Size < 6) {
+            else if (Size < 6) {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 3 + Size);
             }
-            if (Size > 6 && Size < 9) {
+            else if (Size < 9) {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 4 + Size);
             }
-            if(Size > 9) {
+            else {
                 AddSize(coll.gameObject.GetComponent<AIController>().Size / 5 + Size);
             }
             coll.gameObject.SetActive(false);
         }
         // A bigger enemy takes this blob's full size. Equal sizes do nothing.
-        if (coll.gameObject.tag == "Enemy" && coll.gameObject.GetComponent<AIController>().Size > Size) {
+        if (coll.gameObject.tag == "Enemy" && coll.gameObject.GetComponent<AIController>().Size > Size && !IsInvoking("DestroyThisGO")) {
             coll.gameObject.GetComponent<AIController>().Size = coll.gameObject.GetComponent<AIController>().Size + Size;
             FuckSource.clip = Fuck;
             FuckSource.Play();
@@ -249,7 +249,7 @@ public class PlayerControll : MonoBehaviour {
     void AddSize(float size) {
         Size = size;
         Vector3 S = new Vector3(Size, Size, Size);
-        transform.localScale += Vector3.Lerp(transform.localScale, S, 2.0f);
+        transform.localScale = Vector3.Lerp(transform.localScale, S, 2.0f);
         if (cam.orthographicSize < 28) cam.orthographicSize+=0.3f;
     }
 

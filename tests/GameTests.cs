@@ -252,6 +252,8 @@ public class GameTests
     [InlineData(4f, 3f, 5f)]
     [InlineData(7f, 4f, 8f)]
     [InlineData(10f, 5f, 11f)]
+    [InlineData(2.8f, 1f, 3.3f)]
+    [InlineData(3f, 1.5f, 3.5f)]
     public void AnEatenBotGivesAShareThatDropsAsTheBlobGrows(float size, float botSize, float grown)
     {
         PlayerControll blob = Enter();

@@ -176,5 +176,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
+
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(call => ReferenceEquals(call.behaviour, this) && call.method == methodName);
     }
 }
