@@ -23,7 +23,7 @@ public class AIController : MonoBehaviour {
     void Start () {
         BotNickName = transform.Find("BotNickName/NickString").GetComponent<Text>();
         int randomnick = Random.Range(0, botnames.Length);
-        BotNickName.text = "" + botnames[randomnick];
+        BotNickName.text = botnames[randomnick];
         // Puts the bot on the leaderboard straight away with a score of one.
         SendScore(1);
         Light = transform.Find("Light");
@@ -108,7 +108,7 @@ public class AIController : MonoBehaviour {
     public void Reset() {
         gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         int randomnick = Random.Range(0, botnames.Length);
-        BotNickName.text = "" + botnames[randomnick];
+        BotNickName.text = botnames[randomnick];
         botscore = 0;
         SendScore(1);
         speed = 8f;

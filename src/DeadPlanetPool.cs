@@ -21,7 +21,7 @@ public class DeadPlanetPool : MonoBehaviour {
         _dpList = new List<GameObject>();
         for (int i = 0; i < _dpCount; i++)
         {
-            GameObject p = (GameObject)Instantiate(_dpPref[Random.Range(0, _dpPref.Length)], new Vector3(-1000, 0, 0), Quaternion.identity);
+            GameObject p = Instantiate(_dpPref[Random.Range(0, _dpPref.Length)], new Vector3(-1000, 0, 0), Quaternion.identity);
             _dpList.Add(p);
             p.SetActive(false);
         }

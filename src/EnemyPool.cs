@@ -21,7 +21,7 @@ public class EnemyPool : MonoBehaviour
         for (int i = 0; i< EnemyCount; i++)
         {
             // Each bot is created far off at x -1000 and stays disabled until it is placed.
-            GameObject p = (GameObject)Instantiate(EnemyPrefab[Random.Range(0, EnemyPrefab.Length)],new Vector3(-1000,0,0), Quaternion.identity);
+            GameObject p = Instantiate(EnemyPrefab[Random.Range(0, EnemyPrefab.Length)],new Vector3(-1000,0,0), Quaternion.identity);
             EnemyList.Add(p);
             p.SetActive(false);
         }

@@ -258,7 +258,7 @@ public class PlayerControll : MonoBehaviour {
         // Shoot and Double both need size 2 or more. A shot costs 0.5.
         if (Size >= 2) {
             Size -= 0.5f;
-            GameObject shoot = Instantiate(FoodShoot, transform.position, Quaternion.identity) as GameObject;
+            GameObject shoot = Instantiate(FoodShoot, transform.position, Quaternion.identity);
             shoot.gameObject.name = "ShootFood";
             shoot.gameObject.tag = "FoodShoot";
             shoot.gameObject.GetComponent<Rigidbody2D>().AddForce(tp * 500);
@@ -271,7 +271,7 @@ public class PlayerControll : MonoBehaviour {
             // Size is halved before cloning, so the copy starts with the halved Size.
             Size /= 2;
             transform.localScale = new Vector3(transform.localScale.x / 2, transform.localScale.y / 2, transform.localScale.z / 2);
-            GameObject shoot = Instantiate(gameObject, transform.position, Quaternion.identity) as GameObject;
+            GameObject shoot = Instantiate(gameObject, transform.position, Quaternion.identity);
             shoot.gameObject.name = "Player";
             shoot.gameObject.tag = "Player";
             shoot.gameObject.GetComponent<PlayerControll>().Size = Size;

@@ -10,7 +10,7 @@ public class Target : MonoBehaviour
     {
         // Overrides the Inspector value; needs an active object named "Joystick", else this
         // throws.
-        this.moveJoystick = GameObject.Find("Joystick").GetComponent<Joystick>() as Joystick;
+        this.moveJoystick = GameObject.Find("Joystick").GetComponent<Joystick>();
     }
 
     // Update is called once per frame
