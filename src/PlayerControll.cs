@@ -248,8 +248,7 @@ public class PlayerControll : MonoBehaviour {
     /// </summary>
     void AddSize(float size) {
         Size = size;
-        Vector3 S = new Vector3(Size, Size, Size);
-        transform.localScale = Vector3.Lerp(transform.localScale, S, 2.0f);
+        transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(Size, Size, Size), 2.0f);
         if (cam.orthographicSize < 28) cam.orthographicSize+=0.3f;
     }
 
