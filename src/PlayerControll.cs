@@ -28,12 +28,12 @@ public class PlayerControll : MonoBehaviour {
     private float nonodelay = 2.0f;
     private Text NickString;
     private Button ButtonShoot, ButtonDouble;
-    private Vector3 tp;
+    private Vector3 toTarget;
     private int playerscore;
-    private TrailRenderer TM;
+    private TrailRenderer Trail;
 
     void Start() {
-        TM = transform.Find("TM").GetComponent<TrailRenderer>();
+        Trail = transform.Find("TM").GetComponent<TrailRenderer>();
         ButtonShoot = GameObject.Find("ButtonShoot").GetComponent<Button>();
         ButtonDouble = GameObject.Find("ButtonDouble").GetComponent<Button>();
         ButtonShoot.onClick.AddListener(() => Shoot());
@@ -66,22 +66,22 @@ public class PlayerControll : MonoBehaviour {
         // value.
         switch (Mathf.FloorToInt(Size)) {
             case 1:
-                TM.time = 1;
+                Trail.time = 1;
                 break;
             case 3:
-                TM.time = 2;
+                Trail.time = 2;
                 break;
             case 4:
-                TM.time = 3;
+                Trail.time = 3;
                 break;
             case 5:
-                TM.time = 5;
+                Trail.time = 5;
                 break;
             case 6:
-                TM.time = 6;
+                Trail.time = 6;
                 break;
             case 7:
-                TM.time = 8;
+                Trail.time = 8;
                 break;
         }
 
@@ -134,9 +134,9 @@ public class PlayerControll : MonoBehaviour {
             target = GameObject.FindGameObjectWithTag("target");
         }
 
-        // tp is used by Shoot and Double. Its length, not only its direction, scales their push
-        // force.
-        tp = target.transform.position - transform.position;
+        // toTarget is used by Shoot and Double. Its length, not only its direction, scales their
+        // push force.
+        toTarget = target.transform.position - transform.position;
 
         if (target != null) {
             // Dividing by scale slows bigger blobs. For example, speed 10, scale 2 and dt 0.02
@@ -260,7 +260,7 @@ public class PlayerControll : MonoBehaviour {
             GameObject shoot = Instantiate(FoodShoot, transform.position, Quaternion.identity);
             shoot.gameObject.name = "ShootFood";
             shoot.gameObject.tag = "FoodShoot";
-            shoot.gameObject.GetComponent<Rigidbody2D>().AddForce(tp * 500);
+            shoot.gameObject.GetComponent<Rigidbody2D>().AddForce(toTarget * 500);
         }
     }
 
@@ -270,11 +270,11 @@ public class PlayerControll : MonoBehaviour {
             // Size is halved before cloning, so the copy starts with the halved Size.
             Size /= 2;
             transform.localScale = new Vector3(transform.localScale.x / 2, transform.localScale.y / 2, transform.localScale.z / 2);
-            GameObject shoot = Instantiate(gameObject, transform.position, Quaternion.identity);
-            shoot.gameObject.name = "Player";
-            shoot.gameObject.tag = "Player";
-            shoot.gameObject.GetComponent<PlayerControll>().Size = Size;
-            shoot.GetComponent<Rigidbody2D>().AddForce(tp * 500);
+            GameObject CopyPlayer = Instantiate(gameObject, transform.position, Quaternion.identity);
+            CopyPlayer.gameObject.name = "Player";
+            CopyPlayer.gameObject.tag = "Player";
+            CopyPlayer.gameObject.GetComponent<PlayerControll>().Size = Size;
+            CopyPlayer.GetComponent<Rigidbody2D>().AddForce(toTarget * 500);
         }
     }
 
